@@ -168,8 +168,8 @@ namespace UnityEngine
 
 		public T GetStatic<T>(string fieldName)
 		{
-			object value = type.GetField (fieldName).GetValue (null);
-			return (T)(typeof(T) == typeof(AndroidJavaObject) ? new AndroidJavaObject (value) : value);
+			// The static is handed back wrapped, as an AndroidJavaObject.
+			return (T)(object)new AndroidJavaObject (type.GetField (fieldName).GetValue (null));
 		}
 	}
 }
